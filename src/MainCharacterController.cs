@@ -11,7 +11,7 @@ public class MainCharacterController : MonoBehaviour
 {
     public Direction facingDirection;
     /// <summary>
-    /// Filled elsewhere; OverworldFriendlyFollow dequeues one position from it each frame.
+    /// Update adds the player's position every frame; OverworldFriendlyFollow dequeues one each frame.
     /// </summary>
     public Queue<Vector3> userInputs = new Queue<Vector3>();
     private GameObject screenTransition;
@@ -117,6 +117,7 @@ public class MainCharacterController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        userInputs.Enqueue(body.transform.position);
         Vector3 fwd = transform.TransformDirection(Vector3.down);
 
         // Either foot ray hitting ground within 0.25 units counts as grounded; a landing also
