@@ -541,17 +541,19 @@ namespace UnityEngine
             Vector3 d = direction / direction.magnitude;
             foreach (Collider box in Colliders().Where(c => !c.isTrigger))
             {
+                Vector3 min = box.min;
+                Vector3 max = box.max;
                 float near = float.NegativeInfinity;
                 float far = float.PositiveInfinity;
                 for (int axis = 0; axis < 3; axis++)
                 {
                     if (Math.Abs(d[axis]) < 1e-9f)
                     {
-                        near = origin[axis] < box.min[axis] || origin[axis] > box.max[axis] ? float.PositiveInfinity : near;
+                        near = origin[axis] < min[axis] || origin[axis] > max[axis] ? float.PositiveInfinity : near;
                         continue;
                     }
-                    float t1 = (box.min[axis] - origin[axis]) / d[axis];
-                    float t2 = (box.max[axis] - origin[axis]) / d[axis];
+                    float t1 = (min[axis] - origin[axis]) / d[axis];
+                    float t2 = (max[axis] - origin[axis]) / d[axis];
                     near = Math.Max(near, Math.Min(t1, t2));
                     far = Math.Min(far, Math.Max(t1, t2));
                 }
@@ -575,9 +577,13 @@ namespace UnityEngine
 
         private static bool Overlap(Collider a, Collider b)
         {
+            Vector3 aMin = a.min;
+            Vector3 aMax = a.max;
+            Vector3 bMin = b.min;
+            Vector3 bMax = b.max;
             for (int axis = 0; axis < 3; axis++)
             {
-                if (a.min[axis] >= b.max[axis] || a.max[axis] <= b.min[axis])
+                if (aMin[axis] >= bMax[axis] || aMax[axis] <= bMin[axis])
                 {
                     return false;
                 }
