@@ -17,15 +17,13 @@ public class GroundDetect : MonoBehaviour
     }
 
     /// <summary>
-    /// Snaps this object up by the height gap when a collider lower than one unit above raycast1 is
+    /// Snaps this object up by the height gap when a collider less than one unit above raycast1 is
     /// touched.
     /// </summary>
     private void OnCollisionEnter(Collision other)
     {
-        if (other.transform.position.y < raycast1.transform.position.y + 1)
+        if (other.transform.position.y < raycast1.transform.position.y + 1 && other.transform.position.y > raycast1.transform.position.y)
         {
-            // Negative when the other object sits below raycast1, so the object then moves down by
-            // that gap.
             float distance = other.transform.position.y - raycast1.transform.position.y;
             gameObject.transform.position = new Vector3(transform.position.x, transform.position.y + distance, transform.position.z);
         }

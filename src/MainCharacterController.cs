@@ -145,12 +145,12 @@ public class MainCharacterController : MonoBehaviour
         {
             if (facingDirection == Direction.RIGHT && checkDirection == Direction.LEFT)
             {
-                LeanTween.rotate(gameObject, new Vector3(gameObject.transform.rotation.x, 0, gameObject.transform.rotation.z), .2f);
+                LeanTween.rotate(gameObject, new Vector3(gameObject.transform.rotation.eulerAngles.x, 0, gameObject.transform.rotation.eulerAngles.z), .2f);
             }
             else if (facingDirection == Direction.LEFT && checkDirection == Direction.RIGHT)
             {
                 // 179.5 rather than 180 degrees may give LeanTween a fixed turn direction.
-                LeanTween.rotate(gameObject, new Vector3(gameObject.transform.rotation.x, 179.5f, gameObject.transform.rotation.z), .2f);
+                LeanTween.rotate(gameObject, new Vector3(gameObject.transform.rotation.eulerAngles.x, 179.5f, gameObject.transform.rotation.eulerAngles.z), .2f);
             }
         }
         checkDirection = facingDirection;
@@ -238,10 +238,8 @@ public class MainCharacterController : MonoBehaviour
             #endregion
         }
 
-        if (Physics.Raycast(raycastCenter.transform.position, fwd, 50))
+        if (Physics.Raycast(raycastCenter.transform.position, fwd, out hit, 50))
         {
-            // hit holds last frame's result here because this raycast has no out parameter; on the
-            // first frame distance is 0, giving infinity before the clamp.
             float shadowValue = 0.8f / hit.distance;
 
             // Capping at 0.63 keeps the shadow from growing without bound as the ground gets

@@ -42,11 +42,11 @@ public class OverworldEnemy : MonoBehaviour
             {
                 if (facingDirection == Direction.RIGHT && checkDirection == Direction.LEFT)
                 {
-                    LeanTween.rotate(gameObject, new Vector3(gameObject.transform.rotation.x, 0, gameObject.transform.rotation.z), .2f);
+                    LeanTween.rotate(gameObject, new Vector3(gameObject.transform.rotation.eulerAngles.x, 0, gameObject.transform.rotation.eulerAngles.z), .2f);
                 }
                 else if (facingDirection == Direction.LEFT && checkDirection == Direction.RIGHT)
                 {
-                    LeanTween.rotate(gameObject, new Vector3(gameObject.transform.rotation.x, 179.5f, gameObject.transform.rotation.z), .2f);
+                    LeanTween.rotate(gameObject, new Vector3(gameObject.transform.rotation.eulerAngles.x, 179.5f, gameObject.transform.rotation.eulerAngles.z), .2f);
                 }
             }
             checkDirection = facingDirection;

@@ -83,12 +83,12 @@ public class OverworldFriendlyFollow : MonoBehaviour
         {
             if (facingDirection == Direction.RIGHT && checkDirection == Direction.LEFT)
             {
-                LeanTween.rotate(gameObject, new Vector3(gameObject.transform.rotation.x, 0, gameObject.transform.rotation.z), .2f);
+                LeanTween.rotate(gameObject, new Vector3(gameObject.transform.rotation.eulerAngles.x, 0, gameObject.transform.rotation.eulerAngles.z), .2f);
             }
             else if (facingDirection == Direction.LEFT && checkDirection == Direction.RIGHT)
             {
                 // 180 is used here while the player and the enemy turn to 179.5.
-                LeanTween.rotate(gameObject, new Vector3(gameObject.transform.rotation.x, 180, gameObject.transform.rotation.z), .2f);
+                LeanTween.rotate(gameObject, new Vector3(gameObject.transform.rotation.eulerAngles.x, 180, gameObject.transform.rotation.eulerAngles.z), .2f);
             }
         }
         checkDirection = facingDirection;
@@ -96,7 +96,7 @@ public class OverworldFriendlyFollow : MonoBehaviour
 
         Vector3 fwd = transform.TransformDirection(Vector3.down);
 
-        if (Physics.Raycast(raycastCenter.transform.position, fwd, 50))
+        if (Physics.Raycast(raycastCenter.transform.position, fwd, out hit, 50))
         {
 
             float shadowValue = 0.8f / hit.distance;

@@ -106,7 +106,7 @@ public State state;
 				charInteract.canTalkToNPC = false;
 			}
 			}
-			else
+			else if(count < currentNPC.GetComponent<TextStorage>().Speak[currentNPC.GetComponent<TextStorage>().progression].arr.Length)
 			{
 			if(currentNPC.GetComponent<TextStorage>().Speak[currentNPC.GetComponent<TextStorage>().progression].arr[count].locationToWarpTo != null)
 			{
@@ -192,7 +192,7 @@ public IEnumerator Cutscene(bool destroyTrigger)
 				player.facingDirection = Direction.RIGHT;
 			}
 			}
-			else
+			else if(count < currentNPC.GetComponent<TextStorage>().Speak[currentNPC.GetComponent<TextStorage>().progression].arr.Length)
 			{
 			if(currentNPC.GetComponent<TextStorage>().Speak[currentNPC.GetComponent<TextStorage>().progression].arr[count].locationToWarpTo != null)
 			{
@@ -369,7 +369,7 @@ public IEnumerator Cutscene(bool destroyTrigger)
 		}
 		else
 		{
-			if(!currentNPC.GetComponent<TextStorage>().Speak[currentNPC.GetComponent<TextStorage>().progression].arr[count].keepConstrained)
+			if(count >= currentNPC.GetComponent<TextStorage>().Speak[currentNPC.GetComponent<TextStorage>().progression].arr.Length || !currentNPC.GetComponent<TextStorage>().Speak[currentNPC.GetComponent<TextStorage>().progression].arr[count].keepConstrained)
 			{
 				player.AllowMovement();
 			}
@@ -378,7 +378,7 @@ public IEnumerator Cutscene(bool destroyTrigger)
 				print("B");
 			}
 			
-					if(currentNPC.GetComponent<TextStorage>().Speak[currentNPC.GetComponent<TextStorage>().progression].arr[count].activateGameobjectLate != null)
+					if(count < currentNPC.GetComponent<TextStorage>().Speak[currentNPC.GetComponent<TextStorage>().progression].arr.Length && currentNPC.GetComponent<TextStorage>().Speak[currentNPC.GetComponent<TextStorage>().progression].arr[count].activateGameobjectLate != null)
 			{
 				currentNPC.GetComponent<TextStorage>().Speak[currentNPC.GetComponent<TextStorage>().progression].arr[count].activateGameobjectLate.SetActive(true);
 			}

@@ -144,7 +144,7 @@ public class GameTests
     }
 
     [Fact]
-    public void NpcWithoutTextStorageStartsNothing()
+    public void NpcWithoutTextStorageStartsNothingAndAnEmptyEntryEndsAtOnce()
     {
         Start(1);
         Place(-5, 0);
@@ -154,6 +154,15 @@ public class GameTests
         Assert.False(Dialogue.runningText);
         Assert.False(Dialogue.box.activeInHierarchy);
         Assert.Equal(y, Player.position.y, 3);
+
+        Find("Elder").GetComponent<TextStorage>().Speak[0].arr = new DialogueX[0];
+        Place(5, 0);
+        Engine.Run(1);
+        Hold("Z", 1);
+        Engine.Run(2);
+        Assert.False(Dialogue.runningText);
+        Hold("D", 5);
+        Assert.Equal(5.5f, Player.position.x, 2);
     }
 
     [Theory]
