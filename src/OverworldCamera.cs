@@ -13,7 +13,7 @@ public class OverworldCamera : MonoBehaviour
     private Rigidbody playerRigidbody;
     public GameObject Boundary;
     public CameraState cameraState;
-    private int distanceRefactored;
+    private int startDistance;
     private bool shaking;
     private GameObject leftBoundary;
     private GameObject rightBoundary;
@@ -24,7 +24,7 @@ public class OverworldCamera : MonoBehaviour
     {
         roomManager = GameObject.Find("CurrentRoomCaller").GetComponent<RoomManager>();
         playerRigidbody = Player.GetComponent<Rigidbody>();
-        distanceRefactored = cameraDistance;
+        startDistance = cameraDistance;
     }
 
     // Update is called once per frame
