@@ -39,7 +39,7 @@ public class LoadingZone : MonoBehaviour
         transitionActive = true;
         charController.DisallowMovement();
         charController.RecentlyLoaded();
-        PlayerObj.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
+        PlayerObj.GetComponent<Rigidbody>().velocity = Vector3.zero;
         if (loadDirection == LoadDirection.LEFT)
         {
             charController.facingDirection = Direction.LEFT;

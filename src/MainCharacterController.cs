@@ -103,9 +103,8 @@ public class MainCharacterController : MonoBehaviour
             yield return new WaitForSeconds(.8f);
             if (charInteract.enterDoor.GetComponent<EnterDoor>() != null)
             {
-                EnterDoor cachedDoor = charInteract.enterDoor.GetComponent<EnterDoor>();
                 // The parent is moved because the Rigidbody is on the parent, not on this object.
-                transform.parent.transform.position = cachedDoor.transformLocation.transform.position;
+                transform.parent.transform.position = charInteract.enterDoor.GetComponent<EnterDoor>().transformLocation.transform.position;
             }
             yield return new WaitForSeconds(.5f);
             enteringADoor = false;

@@ -47,7 +47,7 @@ public State state;
 		player.DisallowMovement();
 		// Zeroes the parent body's velocity so the player doesn't keep sliding once movement is
 		// disallowed.
-		player.gameObject.transform.parent.GetComponent<Rigidbody>().velocity = new Vector3(0,0,0);
+		player.gameObject.transform.parent.GetComponent<Rigidbody>().velocity = Vector3.zero;
 		player.gameObject.GetComponent<Animator>().SetBool("walking", false);
 		
 
@@ -148,7 +148,7 @@ public IEnumerator Cutscene(bool destroyTrigger)
 {
 		runningText = true;
 		player.DisallowMovement();
-		player.gameObject.transform.parent.GetComponent<Rigidbody>().velocity = new Vector3(0,0,0);
+		player.gameObject.transform.parent.GetComponent<Rigidbody>().velocity = Vector3.zero;
 		player.gameObject.GetComponent<Animator>().SetBool("walking", false);
 	
 		count = 0;
